@@ -114,7 +114,7 @@ public class GameShopInside : GameBase
 	void Start()
 	{
 		menu.active = false;
-		ELNERENAnalytics.LogEvent("Scene 40 - make food");
+		STFAnalytics.LogEvent("Scene 40 - make food");
 	}
 	/// <summary>
 	/// Awake this instance.

@@ -74,7 +74,7 @@ public class GameShopOutside : GameBase
 	private void Start()
 	{
 		ResetScene();
-		ELNERENAnalytics.LogEvent("Scene 20 - Outside shop");
+		STFAnalytics.LogEvent("Scene 20 - Outside shop");
 		
     	if (Main.main != null)
 			Main.main.curGameScene = this;

@@ -51,7 +51,7 @@ public class GameShopOutsideCloseDown : GameBase
 		isFoodSelected = false;
 		areGroceriesDelivered = false;
     	state = eShopOutsideState.closedownitems; 
-		ELNERENAnalytics.LogEvent("Scene 60 - shut down");
+		STFAnalytics.LogEvent("Scene 60 - shut down");
     	if (Main.main != null)
 			Main.main.curGameScene = this;
 	}
