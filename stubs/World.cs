@@ -121,7 +121,11 @@ namespace UnityEngine
         private static void Kill(Object o)
         {
             GameObject go = o as GameObject;
-            if (go == null)
+            if (o.destroyed)
+            {
+                return;
+            }
+            if (ReferenceEquals(go, null))
             {
                 o.destroyed = true;
                 ((Component)o).gameObject.components.Remove((Component)o);
