@@ -14,6 +14,10 @@ public static partial class Scenes
         Application.AddScene("040_counter", BuildCounter);
         Application.AddScene("050_cleanupInsideShop", () => { });
         Application.AddScene("060_shopOutsideCloseDown", BuildCloseDown);
+        foreach (string name in customers)
+        {
+            Application.AddScene(name, () => BuildCustomer(name));
+        }
     }
 
     private static GameObject Node(string name, Transform parent, float x, float y, float z = 0)
