@@ -29,7 +29,6 @@ public class FlashMovieClip : MonoBehaviour
 	public FlashMovieClip displayInMovieclip;
 	/// <summary>The label last played or stopped on, for the host's look.</summary>
 	public string label = string.Empty;
-	public bool onTop;
 
 	private MovieClipAnimationSequence current;
 	private MovieClipAnimationSequence queued;
@@ -115,9 +114,9 @@ public class FlashMovieClip : MonoBehaviour
 		label = name;
 	}
 
+	// Drawing order: there is nothing to draw here.
 	public void putOnTop()
 	{
-		onTop = true;
 	}
 
 	public void createBoxCollider()
@@ -159,19 +158,17 @@ public class FlashSprite : MonoBehaviour
 	public bool lockPosition = true;
 	public bool lockRotation = true;
 	public bool visible = true;
-	public bool onTop;
 	/// <summary>The pose on each frame of the clip above it (position and Euler rotation), given by the host.</summary>
 	public Vector3[] positions = new Vector3[0];
 	public Vector3[] rotations = new Vector3[0];
 
+	// Drawing order: there is nothing to draw here.
 	public void putOnTop()
 	{
-		onTop = true;
 	}
 
 	public void restoreOriginalDepth()
 	{
-		onTop = false;
 	}
 
 	internal void Pose(int frame)

@@ -67,11 +67,6 @@ namespace UnityEngine
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")";
-        }
     }
 
     /// <summary>
@@ -162,11 +157,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return source.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)source.NextDouble() * (max - min);
         }
     }
 }

@@ -222,12 +222,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 localPosition
-        {
-            get { return parent == null ? pos : pos - parent.pos; }
-            set { position = parent == null ? value : parent.pos + value; }
-        }
-
         public Transform parent
         {
             get { return parentTransform; }

@@ -376,11 +376,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
-
         public static void DrawRay(Vector3 start, Vector3 dir)
         {
         }

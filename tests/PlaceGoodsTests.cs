@@ -16,7 +16,7 @@ public class PlaceGoodsTests : GameTest
         foreach (PopItem item in GameObject.Find("030_placeGoodsInsideShop").GetComponentsInChildren<PopItem>())
         {
             Vector3 off = item.transform.position - item.destinationPosition;
-            Assert.True(Mathf.Abs(off.x) < 8 && Mathf.Abs(off.y) < 8, item.name + " is off by " + off);
+            Assert.True(Mathf.Abs(off.x) < 8 && Mathf.Abs(off.y) < 8, item.name + " is off by " + off.x + ", " + off.y);
             Assert.Equal(item.destinationRotation.z, item.transform.rotation.eulerAngles.z, 2);
             Assert.NotEqual(0, item.destinationRotation.z);
         }
