@@ -19,16 +19,22 @@ public class Utils
 			this.isMouse = isMouse;
 		}
 
-		public Vector2 GetPoint()
+		private bool FindTouch(out Touch touch)
 		{
-			if (isMouse)
-				return Input.mousePosition;
 			for (int i = 0; i < Input.touchCount; i++)
 			{
-				if (Input.GetTouch(i).fingerId == fingerId)
-					return Input.GetTouch(i).position;
+				touch = Input.GetTouch(i);
+				if (touch.fingerId == fingerId)
+					return true;
 			}
-			return Input.mousePosition;
+			touch = new Touch();
+			return false;
+		}
+
+		public Vector2 GetPoint()
+		{
+			Touch t;
+			return !isMouse && FindTouch(out t) ? t.position : (Vector2)Input.mousePosition;
 		}
 
 		/// <summary>
@@ -38,13 +44,8 @@ public class Utils
 		{
 			if (isMouse)
 				return !Input.GetMouseButton(0);
-			for (int i = 0; i < Input.touchCount; i++)
-			{
-				Touch t = Input.GetTouch(i);
-				if (t.fingerId == fingerId)
-					return t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
-			}
-			return true;
+			Touch t;
+			return !FindTouch(out t) || t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
 		}
 	}
 

@@ -44,10 +44,7 @@ public class FlashMovieClip : MonoBehaviour
 			FlashMovieClip outermost = this;
 			for (Transform t = transform.parent; t != null; t = t.parent)
 			{
-				if (t.GetComponent<FlashMovieClip>() != null)
-				{
-					outermost = t.GetComponent<FlashMovieClip>();
-				}
+				outermost = t.GetComponent<FlashMovieClip>() ?? outermost;
 			}
 			return outermost;
 		}
