@@ -43,7 +43,8 @@ public static partial class Scenes
         game.confettiChild.gameObject.SetActive(false);
         game.fingerHelp = Clip("fingerHelp", t, 1500, 300, -10);
 
-        MenuBar menu = Clip("menuBar", t, 1650, 450).gameObject.AddComponent<MenuBar>();
+        // The bar's origin is its right edge: MenuBar holds it at the screen's right edge, xoff aside.
+        MenuBar menu = Clip("menuBar", t, 2048, 450).gameObject.AddComponent<MenuBar>();
         game.menu = menu;
         menu.mygsi = game;
         menu.buildPlace = buildPlace;
@@ -73,6 +74,8 @@ public static partial class Scenes
         {
             menu.trayShadows[i] = Clip("trayShadow" + i, menu.transform, 1650, 450, 1);
         }
+        // It waits off screen, where it starts to slide in from.
+        menu.transform.position = new Vector3(2448, 450, 0);
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class GamePlaceGoods : GameBase {
 		
 		for(int inputPointIndex = 0; inputPointIndex < numInputPoints; inputPointIndex++) {
 			bool down = Utils.GetInputPointDown(inputPointIndex);
-			if(!down) return;
+			if(!down) continue;
 			
 			Vector2 point = Utils.GetInputPoint(inputPointIndex);
 			

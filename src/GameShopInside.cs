@@ -144,7 +144,7 @@ public class GameShopInside : GameBase
 	/// </summary>
 	void Update()
 	{
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			GotoPreviousScene();
 		}

@@ -59,8 +59,11 @@ public class GameShopOutside : GameBase
 	
 	isGoingPrev = true;
   	
-	 // Stops the intro so it cannot push the state forward again after the reset.
+	 // Stops the running sequences so none can push the state forward again after the reset.
 	 StopCoroutine("IntroductionSequence");
+	 StopCoroutine("PressCakeIceBurgerButtonSequence");
+	 StopCoroutine("OpenDoorAndShopSequence");
+	 StopCoroutine("BringInDeliveriesSequence");
 	 Main.main.ShowLoader();
     // Waits while the loader covers the screen, so the reset is not seen.
     yield return new WaitForSeconds(0.4f);
@@ -303,19 +306,19 @@ public class GameShopOutside : GameBase
 					{
 						//enable cake and ice
 						FoodConfigurator.SetFoodSubset(0);
-						StartCoroutine(PressCakeIceBurgerButtonSequence(mcFoodButtons[0]));
+						StartCoroutine("PressCakeIceBurgerButtonSequence", mcFoodButtons[0]);
 					}
 					else if(rayhit.collider.gameObject == mcFoodButtons[1].gameObject)
 					{
 						// The button index and the food subset index differ: button 1 selects
 						// subset 2, and button 2 selects subset 1.
 						FoodConfigurator.SetFoodSubset(2);
-						StartCoroutine(PressCakeIceBurgerButtonSequence(mcFoodButtons[1]));
+						StartCoroutine("PressCakeIceBurgerButtonSequence", mcFoodButtons[1]);
 					}
 					else if(rayhit.collider.gameObject == mcFoodButtons[2].gameObject)
 					{
 						FoodConfigurator.SetFoodSubset(1);
-						StartCoroutine(PressCakeIceBurgerButtonSequence(mcFoodButtons[2]));
+						StartCoroutine("PressCakeIceBurgerButtonSequence", mcFoodButtons[2]);
 					}
 					break;
 				case eShopOutsideState.pressparasol:

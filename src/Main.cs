@@ -78,14 +78,14 @@ public class Main : MonoBehaviour
         {
             firstUpdate = false;
 
-            if (Screen.orientation == ScreenOrientation.Landscape)
+            if (Screen.orientation == ScreenOrientation.LandscapeRight)
             {
                 Screen.orientation = ScreenOrientation.LandscapeLeft;
             }
             else
             if (Screen.orientation == ScreenOrientation.LandscapeLeft)
             {
-                Screen.orientation = ScreenOrientation.Landscape;
+                Screen.orientation = ScreenOrientation.LandscapeRight;
             }
             
             StartCoroutine("kindleBackToAutoRotate");

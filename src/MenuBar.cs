@@ -272,6 +272,7 @@ public class MenuBar : MonoBehaviour
         Debug.DrawRay(tray.origin, tray.direction);
         Vector3 tt = transform.position;
         tt.x = tray.origin.x + curXoff;
+        transform.position = tt;
         // Eases curXoff toward xoff at a rate of about 20 per second.
         curXoff += (xoff-curXoff) * Time.deltaTime*20;
 

@@ -146,11 +146,6 @@ namespace UnityEngine
             return buttonName == "Fire1" && GetMouseButtonDown(0);
         }
 
-        public static bool GetKey(KeyCode code)
-        {
-            return key == code;
-        }
-
         public static bool GetKeyDown(KeyCode code)
         {
             return key == code;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -257,6 +258,12 @@ namespace UnityEngine
         public void StartCoroutine(string methodName)
         {
             World.StartRoutine(this, (IEnumerator)World.Call(this, methodName), methodName);
+        }
+
+        public void StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            World.StartRoutine(this, (IEnumerator)m.Invoke(this, new object[] { value }), methodName);
         }
 
         public void StartCoroutine(IEnumerator routine)

@@ -352,7 +352,7 @@ namespace UnityEngine
         public static float deltaTime { get { return 1 / 30f; } }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
     public static class Screen
     {

@@ -43,6 +43,8 @@ public class CounterTests : GameTest
             Assert.Equal(50 + i * 10, game.activeCharacters[i].GetComponent<FlashMovieClip>().mother.transform.position.z);
         }
         Assert.Contains("music: counter (loop)", Log);
+        WaitForTray();
+        Assert.Equal(2048, Camera.mainCamera.WorldToScreenPoint(game.menu.transform.position).x, 0);
         for (int customer = 0; customer < 3; customer++)
         {
             for (int layer = 0; layer < 3; layer++)

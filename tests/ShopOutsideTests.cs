@@ -42,6 +42,10 @@ public class ShopOutsideTests : GameTest
 
         Do("tap mc_btnStartAnim");
         Assert.Equal("fadeout", Clip("mcSplash").label);
+
+        // Back while a button's sequence still runs: the sequence stops with the reset.
+        Do("wait 5", "tap mcFoodButton0", "wait 0.5", "tap BackArrow", "wait 2", "tap mc_btnStartAnim");
+        Assert.Equal("fadeout", Clip("mcSplash").label);
     }
 
     [Fact]
