@@ -78,7 +78,7 @@ public class MenuBar : MonoBehaviour
 
         food.Add(foodOrig);
 
-        int nnn = 0;
+        int itemNumber = 0;
         // Clones foodOrig until one object exists for each frame from minFrame up to the group's
         // end.
         while (food.Count < nbItemsInGroup + FoodConfigurator.minFrame)
@@ -90,8 +90,6 @@ public class MenuBar : MonoBehaviour
 
             food.Add(fmc);
         }
-
-        int locframe = foodOrig.getAnimationSequence(FoodConfigurator.curGroupName).startframe;
 
         Vector3 orgpos = foodOrig.transform.position;
         float offset = 0;
@@ -116,8 +114,8 @@ public class MenuBar : MonoBehaviour
             bc.center = col;
 
 
-            f.name = "food " + nnn;
-            nnn++;
+            f.name = "food " + itemNumber;
+            itemNumber++;
 
             rc++;
             if (rc >= 1)
@@ -190,10 +188,10 @@ public class MenuBar : MonoBehaviour
 
                         if (clickedItem != null) break;
                         print("HIT: "+rh.collider.name);
-                        FlashMovieClip fff = rh.collider.GetComponent<FlashMovieClip>();
+                        FlashMovieClip touchedClip = rh.collider.GetComponent<FlashMovieClip>();
                         // Touching something other than a tray piece can undo the last piece on
                         // the build spot.
-                        if (mygsi.isAnAssembledItem(fff))
+                        if (mygsi.isAnAssembledItem(touchedClip))
                         {
                             mygsi.popLastAssembledItem();
                             break;
@@ -265,14 +263,13 @@ public class MenuBar : MonoBehaviour
             }
         }
 
-        Plane tplaneBar = new Plane(new Vector3(0, 0, -1),transform.position);
-        Ray tray = Camera.mainCamera.ScreenPointToRay(new Vector3(Camera.mainCamera.pixelWidth, Camera.mainCamera.pixelHeight / 2, 0));
+        Ray edgeRay = Camera.mainCamera.ScreenPointToRay(new Vector3(Camera.mainCamera.pixelWidth, Camera.mainCamera.pixelHeight / 2, 0));
 
-        tray.direction *= 10;
-        Debug.DrawRay(tray.origin, tray.direction);
-        Vector3 tt = transform.position;
-        tt.x = tray.origin.x + curXoff;
-        transform.position = tt;
+        edgeRay.direction *= 10;
+        Debug.DrawRay(edgeRay.origin, edgeRay.direction);
+        Vector3 barPosition = transform.position;
+        barPosition.x = edgeRay.origin.x + curXoff;
+        transform.position = barPosition;
         // Eases curXoff toward xoff at a rate of about 20 per second.
         curXoff += (xoff-curXoff) * Time.deltaTime*20;
 
@@ -339,8 +336,6 @@ public class MenuBar : MonoBehaviour
 
     IEnumerator ESetSubSetActive(int foodStep,int nbVisible,FoodConfigurator mustContain)
     {
-        float yacc = 0;
-
         float delayTiming = 0;
         FlashSoundEventHandler fse = GetComponent<FlashMovieClip>().mother.GetComponent<FlashSoundEventHandler>();
         for (int i=0;i<activeFoods.Count;i++)
@@ -399,8 +394,8 @@ public class MenuBar : MonoBehaviour
 
             activeFoods = new List<FlashMovieClip>();
             // The piece this order layer needs is always put on the tray first.
-            int mcont = mustContain.GetBrickIdOnLayer(foodStep);
-            activeFoods.Add(food[mcont]);
+            int requiredBrickId = mustContain.GetBrickIdOnLayer(foodStep);
+            activeFoods.Add(food[requiredBrickId]);
             for (int x = 0; x < nbVisible; x++)
             {
 
@@ -449,7 +444,6 @@ public class MenuBar : MonoBehaviour
             }
 
             int side = UnityEngine.Random.Range(0, 10) < 5 ? -1 : 1;
-            int shadIdx = 0;
 
            
             // Walking food rather than activeFoods puts pieces in frame order, so the required
@@ -471,7 +465,6 @@ public class MenuBar : MonoBehaviour
                     fmc.transform.position = pos + new Vector3(0, 900, 0);
                     fmc.putOnTop();
 
-                    shadIdx++;
                     iTween.MoveTo(fmc.gameObject, iTween.Hash("position", pos, "time", .5, "delay", (delayTiming)));
 
                     fse.PlaySoundWithDelay("foodfallontotray", delayTiming);
