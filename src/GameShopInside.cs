@@ -304,8 +304,8 @@ public class GameShopInside : GameBase
 				break;
 				
 			case eGameState.selectMenuFoodPiece:
-				FlashMovieClip toksel =	menu.HasSelectedItem();
-				if(toksel != null)
+				FlashMovieClip selectedItem =	menu.HasSelectedItem();
+				if(selectedItem != null)
 				{
 					menu.mayClick = false;
 					// The coroutine sets the state back to prepareRound when the piece has landed,
@@ -384,9 +384,9 @@ public class GameShopInside : GameBase
 		// The character scene's root object must be named
 		// "FlashAnimation_040_Counter_<name>_animation", or Find returns null and the next line
 		// throws.
-		GameObject loo = GameObject.Find("FlashAnimation_040_Counter_"+ basename + "_animation");
-		print ("Attempt at finding it: " + "FlashAnimation_040_Counter_"+ basename + "_animation   " + loo);
-		BuyingCharacter bc = loo.GetComponentInChildren<BuyingCharacter>();
+		GameObject animationRoot = GameObject.Find("FlashAnimation_040_Counter_"+ basename + "_animation");
+		print ("Attempt at finding it: " + "FlashAnimation_040_Counter_"+ basename + "_animation   " + animationRoot);
+		BuyingCharacter bc = animationRoot.GetComponentInChildren<BuyingCharacter>();
 		print ("bc found and return: " + bc);
 		return bc;
 	}
@@ -446,8 +446,7 @@ public class GameShopInside : GameBase
 		}
 		fmc.gotoAndStop("get produkt");
 		
-		Vector3 handpos = handPos.position;
-		iTween.MoveTo(buildList[0].gameObject, iTween.Hash("position", handpos, "time", 0.4f));
+		iTween.MoveTo(buildList[0].gameObject, iTween.Hash("position", handPos.position, "time", 0.4f));
 		iTween.ScaleTo(buildList[0].gameObject, iTween.Hash("scale", new Vector3(0.6f, 0.6f, 0.6f), "time", 0.4f));
 		yield return new WaitForSeconds(0.4f);
 		

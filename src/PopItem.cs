@@ -48,7 +48,7 @@ public class PopItem : MonoBehaviour
             onPopPlayMovieClip.play(string.Empty);
         }
 
-        FlashSprite fsprit = GetComponent<FlashSprite>();
+        FlashSprite sprite = GetComponent<FlashSprite>();
         // Needs at least one arrow, or indexing fails.
         int rand = Random.Range(0, refDirectionArrows.Length);
         
@@ -77,7 +77,7 @@ public class PopItem : MonoBehaviour
         }
 
         
-        fsprit.putOnTop();
+        sprite.putOnTop();
 
         while (tim < 1)
         {
@@ -100,7 +100,7 @@ public class PopItem : MonoBehaviour
             tim += Time.deltaTime*spd;
         }
 
-        fsprit.restoreOriginalDepth();
+        sprite.restoreOriginalDepth();
             
         
 
