@@ -128,7 +128,7 @@ public static class Host
                 continue;
             }
             Vector3 p = Camera.mainCamera.WorldToScreenPoint(go.transform.position);
-            if (p.x < 0 || p.y < 0 || p.x > 2048 || p.y > 1536)
+            if (p.x < 0 || p.y < 0 || p.x > Camera.mainCamera.pixelWidth || p.y > Camera.mainCamera.pixelHeight)
             {
                 continue;
             }
